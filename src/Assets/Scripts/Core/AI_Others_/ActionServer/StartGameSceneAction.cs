@@ -1,0 +1,13 @@
+using System;
+
+[Serializable]
+public class StartGameSceneAction : Action
+
+{
+    public StartGameSceneAction() { }
+
+    public override void ProcessAction()
+    {
+        HostGameManager.Instance.StartGameScene();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// consumes resources.
+public interface ResourceDrain
+{
+    // receives resources consumed. 
+    void ReceiveResources(int amount);
+}

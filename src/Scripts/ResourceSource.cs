@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// produces resources.
+public interface ResourceSource
+{
+    // returns resources produced
+    int ProvideResources();
+}
