@@ -8,4 +8,5 @@ public class ModelsHolder : MonoBehaviour
     public GameObject Spiker;
     public GameObject Bomber;
     public GameObject Packet;
+    void Awake() { instance = this; }
 }

@@ -10,7 +10,7 @@ public class CircuitComponent : MonoBehaviour
 
 		Team team;
 
-		public CircuitComponent ()
+		void Awake ()
 		{
 				parents = new List<CircuitComponent> ();	
 				children = new List<CircuitComponent> ();	

@@ -87,6 +87,7 @@ public abstract class Building : ResourceDrain
 	public void Destroy()
 	{
 		hex.Building = null;
+		new Surround().TerritoryCut(hex);
 		OnDestroy();
 		GameObject.Destroy(obj);
 	}
@@ -105,6 +106,8 @@ public abstract class Building : ResourceDrain
 				return new Factory();
 			case BuildingType.Hill:
 				return new Hill();
+			case BuildingType.Wall:
+				return new Wall();
 		}
 		
 		return null;

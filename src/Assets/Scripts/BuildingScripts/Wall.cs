@@ -34,17 +34,14 @@ public class Wall : Building
 		
 		for (int i = 1; i < WALL_LENGTH; i++)
 		{
-			HexComponent hex1 = new HexComponent();
-			HexComponent hex2 = new HexComponent();
-			
-			hex1.y = hex.y + 1;
-			hex2.y = hex.y - 1;
-			
-			withinRange.Add(hex1);
-			withinRange.Add(hex2);
-			
-			tierList.Add(i);
-			tierList.Add(i);
+			foreach (int y in new int[] { hex.y + i, hex.y - i })
+			{
+				if (y >= 0 && y < HexGridController.Instance.height)
+				{
+					withinRange.Add(HexGridController.Instance[hex.x, y]);
+					tierList.Add(i);
+				}
+			}
 		}
 	}
 	

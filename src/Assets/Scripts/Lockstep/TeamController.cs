@@ -21,7 +21,7 @@ public abstract class TeamController
 
     protected void PlaceBuilding(BuildingType type, HexComponent hex)
     {
-        if (type == BuildingType.Base)
+        if (type == BuildingType.MainBase)
         {
             Debug.LogError("Somebody just tried to place a main base...?");
             return;

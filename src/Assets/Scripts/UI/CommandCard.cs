@@ -189,7 +189,7 @@ public class CommandCard : MonoBehaviour
         if(hex != null)
         {
             //create and queue ActionCommand for lockstep
-            var controller = hex.Owner.TeamController as PlayerInputController;
+            var controller = GameManager.Instance.TeamFromNumber(team).TeamController as PlayerInputController;
             controller.TryPlaceBuilding(type, hex);
         }
     }
@@ -218,7 +218,6 @@ public class CommandCard : MonoBehaviour
     {
         if(hex != null && !openCircuit.Contains(hex))
         {
-            openCircuit.Add(hex);
             BuildCircuitPath();
         }
     }
@@ -238,6 +237,24 @@ public class CommandCard : MonoBehaviour
         {
             openCircuit = new List<HexComponent>();
         }
+    }
+
+    //The open circuit, for the circuit key
+    public static List<HexComponent> OpenCircuit
+    {
+        get { return openCircuit; }
+    }
+
+    //Drop the open circuit and give its tiles their owner's colour back
+    public static void ClearCircuit()
+    {
+        preview.AddRange(openCircuit);
+        foreach(var tile in preview)
+        {
+            tile.TileColor = tile.Owner != null ? tile.Owner.TeamColor : HexComponent.NEUTRAL_COLOR;
+        }
+        openCircuit = new List<HexComponent>();
+        preview = new List<HexComponent>();
     }
 
     private void BuildCircuitPath()
