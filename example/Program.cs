@@ -28,13 +28,19 @@ public static class Program
 			line = line.Trim();
 			if (line.ToLowerInvariant() == "quit") break;
 			if (line == "" || line.StartsWith("#")) continue;
-			string scene = Engine.SceneName;
-			int frames = Run(line);
-			for (int i = 0; i < Math.Max(1, frames) && !Engine.QuitRequested; i++) Engine.Frame();
-			// A scene loaded at the frame's end shows once its first frame ran
-			for (; scene != Engine.SceneName && !Engine.QuitRequested; Engine.Frame()) scene = Engine.SceneName;
+			Command(line);
 		}
 		Engine.Quit();
+	}
+
+	// Does one command and runs its frames (the tests type their commands through this too).
+	public static void Command(string line)
+	{
+		string scene = Engine.SceneName;
+		int frames = Run(line);
+		for (int i = 0; i < Math.Max(1, frames) && !Engine.QuitRequested; i++) Engine.Frame();
+		// A scene loaded at the frame's end shows once its first frame ran
+		for (; scene != Engine.SceneName && !Engine.QuitRequested; Engine.Frame()) scene = Engine.SceneName;
 	}
 
 	// Does one command; returns how many frames it runs.

@@ -151,7 +151,7 @@ public class HostGameManager : MonoBehaviour
         {
             return new PlayerInputController();
         }
-        return new DummyPlayerController();
+        return new DummyPlayerController { Name = slotNames[slot] };
     }
 
     private void ShowSlots()

@@ -5,6 +5,9 @@ using UnityEngine.EventSystems;
 
 public class DummyPlayerController : TeamController
 {
+	//The other player's name, from the lobby
+	public string Name;
+
 	public DummyPlayerController()
 	{
 		
@@ -12,5 +15,10 @@ public class DummyPlayerController : TeamController
 	
 	public override void RunLogic(bool paused)
 	{
+	}
+
+	protected override void OnTeamSet(Team team)
+	{
+		team.Name = Name;
 	}
 }
