@@ -282,7 +282,7 @@ public class CommandCard : MonoBehaviour
         //Set all hexes to their team color
         foreach(var tile in preview)
         {
-            tile.TileColor = tile.Owner.TeamColor;
+            tile.TileColor = tile.Owner != null ? tile.Owner.TeamColor : HexComponent.NEUTRAL_COLOR;
         }
 
         foreach(var tile in openCircuit)
