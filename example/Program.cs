@@ -22,7 +22,7 @@ public static class Program
 			// While no command is waiting the game runs on, a frame each 0.02 s, as Unity's does
 			if (!lines.TryTake(out string line, 20))
 			{
-				if (!lines.IsCompleted) Engine.Frame();
+				if (!lines.IsCompleted) Command("wait 1");
 				continue;
 			}
 			line = line.Trim();

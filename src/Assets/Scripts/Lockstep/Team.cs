@@ -120,9 +120,9 @@ public class Team
     public void GameFrameTurn(int gameFramesPerSecond)
     {
         //Perform updates for units
-        for (int i = 0; i < this.units.Count; i++)
+        //Over a copy: a unit that finishes leaves the team
+        foreach (var unit in this.units.ToArray())
         {
-            var unit = this.units[i];
             unit.GameFrameTurn(gameFramesPerSecond);
         }
         foreach (HexComponent hex in this.OwnedHexes)
