@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using ActionInterface;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The board, its buildings, circuits and territory (jobs 9, 11, 12, 15, 16, 17), played through the example's commands
@@ -97,15 +96,15 @@ public class BoardTests
 		Assert.True((float)typeof(Battery).GetField("stockpile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Play.Hex(5, 8).Building) > 0);
 	}
 
-	// Job 12: the Stabilizer lowers the base's resistance; without its circuit it is destroyed at the next resource update
+	// Job 12: the Stabilizer lowers the base's resistance; with its circuit deleted it goes at the next resource update
 	[Fact]
 	public void StabilizerLowersAndGoesWithItsCircuit()
 	{
 		Play.Game();
 		Place("Stabilizer", 5, 12);
-		Play.Do("wait 100");
+		Play.Do("wait 60");
 		Assert.Equal(1, Play.Hex(5, 10).Resistance);
-		Play.Do("hex 5 11", "key Delete", "wait 20");
+		Play.Do("hex 5 11", "key " + GameSettings.deleteKey, "wait 20");
 		Assert.Null(Play.Hex(5, 11).Circuit);
 		Assert.Null(Play.Hex(5, 12).Building);
 		Assert.Equal(1, Left.BuildingCount);
@@ -116,17 +115,21 @@ public class BoardTests
 	public void CircuitsPlaceAlongThePathWithTheCircuitKey()
 	{
 		Play.Game();
-		Play.Do("hex 5 11", "click Start Circuit", "key C");
+		Play.Do("hex 5 11", "click Start Circuit", "key " + GameSettings.circuitKey);
 		Assert.Equal(ErrorIndicator.CIRCUIT_LENGTH, Play.Text("Error Text"));
-		Play.Do("hex 25 11", "click Start Circuit", "hex 25 12", "click Add To Circuit", "key C");
+		Play.Do("hex 25 11", "click Start Circuit", "hex 25 12", "click Add To Circuit", "key " + GameSettings.circuitKey);
 		Assert.Equal(ErrorIndicator.CIRCUIT_START_OWNER, Play.Text("Error Text"));
 		Play.Do("hex 5 10", "click Start Circuit From Base");
 		Assert.Equal(Hexes(5, 10), CommandCard.OpenCircuit);
-		Play.Do("key R", "hex 5 11", "click Start Circuit", "hex 7 11");
+		Play.Do("key " + GameSettings.resetKey);
+		Assert.Empty(CommandCard.OpenCircuit);
+		Play.Do("hex 5 11", "click Start Circuit", "hex 7 11");
 		Assert.Equal(Color.green, Play.Hex(6, 12).TileColor);
 		Play.Do("click Add To Circuit");
 		Assert.Equal(Hexes(5, 11, 6, 12, 7, 11), CommandCard.OpenCircuit);
-		Play.Do("key C", "wait 20");
+		Play.Do("click Remove From Circuit");
+		Assert.Equal(Hexes(5, 11, 6, 12), CommandCard.OpenCircuit);
+		Play.Do("hex 7 11", "click Add To Circuit", "key " + GameSettings.circuitKey, "wait 20");
 		Assert.Empty(CommandCard.OpenCircuit);
 		Assert.Equal(Left.TeamColor, Play.Hex(6, 12).TileColor);
 		CircuitComponent middle = Play.Hex(6, 12).Circuit;
@@ -137,17 +140,17 @@ public class BoardTests
 		Assert.Null(Play.Hex(25, 12).Circuit);
 	}
 
-	// Job 16: Destroy Building, the delete key and Destroy Circuit, which takes the orphaned rest of the circuit
+	// Job 16: Destroy Building, the delete key, and Destroy Circuit, which takes the orphaned rest of the circuit
 	[Fact]
 	public void BuildingsAndCircuitsAreDestroyed()
 	{
 		Play.Game();
 		Place("Wall", 3, 10);
 		Place("Battery", 4, 9);
-		Play.Do("hex 5 11", "click Start Circuit", "hex 7 11", "click Add To Circuit", "key C", "wait 25");
+		Play.Do("hex 5 11", "click Start Circuit", "hex 7 11", "click Add To Circuit", "key " + GameSettings.circuitKey, "wait 25");
 		Assert.Equal(3, Left.BuildingCount);
 		Assert.NotNull(Play.Hex(7, 11).Circuit);
-		Play.Do("hex 3 10", "click Destroy Building", "hex 4 9", "key Delete", "hex 6 12", "click Destroy Circuit", "wait 25");
+		Play.Do("hex 3 10", "click Destroy Building", "hex 4 9", "key " + GameSettings.deleteKey, "hex 6 12", "click Destroy Circuit", "wait 25");
 		Assert.Equal(1, Left.BuildingCount);
 		Assert.All(Hexes(3, 10, 4, 9), hex => Assert.Null(hex.Building));
 		Assert.All(Hexes(6, 12, 7, 11), hex => Assert.Null(hex.Circuit));
@@ -174,6 +177,12 @@ public class BoardTests
 		Assert.All(Hexes(5, 13, 5, 14), hex => Assert.Null(hex.Owner));
 		Assert.Equal(19, right.HexCount);
 		Assert.Equal(Left, Play.Hex(5, 12).Owner);
+		// A building destroyed beside the other main base leaves that base's territory
+		GameManager.Instance.DestroyCircuit(TeamNumber.RightTeam, Play.Hex(24, 10));
+		Play.Hex(24, 10).CaptureHex(Left);
+		Assert.True(GameManager.Instance.PlaceBuilding(TeamNumber.LeftTeam, BuildingType.Battery, Play.Hex(24, 10)));
+		GameManager.Instance.DestroyBuilding(Play.Hex(24, 10));
+		Assert.Equal(18, right.HexCount);
 	}
 
 	// GameManager.PlaceCircuit's refusals; PathfindingAStar over the team's free hexes; GetCircuitPath across the board when it has none
@@ -189,7 +198,11 @@ public class BoardTests
 		Assert.False(game.PlaceCircuit(TeamNumber.LeftTeam, Hexes(25, 11, 25, 12)));
 		Assert.All(Hexes(5, 12, 6, 12, 5, 13, 25, 12), hex => Assert.Null(hex.Circuit));
 		Assert.Empty(Play.Hex(5, 11).Circuit.Children);
-		Assert.Equal(Hexes(7, 11, 6, 12), PathfindingAStar.AStarSearch(Play.Hex(5, 11), Play.Hex(7, 11), Left));
+		List<HexComponent> around = PathfindingAStar.AStarSearch(Play.Hex(3, 10), Play.Hex(7, 10), Left);
+		Assert.Equal(6, around.Count);
+		Assert.Equal(Play.Hex(7, 10), around[0]);
+		Assert.All(around, hex => Assert.True(hex.Owner == Left && hex.Circuit == null && hex.Building == null));
+		Assert.Contains(around[5], Play.Hex(3, 10).Neighbors);
 		Assert.Equal(Hexes(6, 11, 6, 12), PathfindingAStar.AStarSearch(Play.Hex(5, 12), Play.Hex(6, 11), Left));
 		Assert.Empty(PathfindingAStar.AStarSearch(Play.Hex(5, 11), Play.Hex(5, 13), Left));
 		Assert.Equal(Hexes(5, 11, 5, 12, 5, 13), HexGridController.Instance.GetCircuitPath(Play.Hex(5, 11), Play.Hex(5, 13), Left));

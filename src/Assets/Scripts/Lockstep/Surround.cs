@@ -124,6 +124,12 @@ public class Surround
 
     public bool CanReachBase(HexComponent Hex, List<HexComponent> searched)
     {
+        //The base itself reaches its base
+        if((Hex.x == 5 && Hex.y == 10) || (Hex.x == 25 && Hex.y == 10))
+        {
+            return true;
+        }
+
         //Get neighbors
         HexComponent[] neighbors = Hex.Neighbors;
 

@@ -227,7 +227,6 @@ public class CommandCard : MonoBehaviour
         if(hex != null && openCircuit.Contains(hex))
         {
             openCircuit.Remove(hex);
-            BuildCircuitPath();
         }
     }
 
