@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static string loadedLevelName { get { return Engine.SceneName; } }
-
         // Loads at the end of the frame.
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 
@@ -20,16 +18,11 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
 
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     public class UnityException : Exception
     {
-        public UnityException() { }
-
-        public UnityException(string message) : base(message) { }
     }
 
     // Reads Resources/<path>.prefab (one renderer part a line), .mat and .wav beside the program; null if missing.
@@ -78,8 +71,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Values[key] = value; }
 
         public static void SetInt(string key, int value) { Values[key] = value; }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void Save()
         {

@@ -54,7 +54,6 @@ namespace UnityEngine.UI
 
         public Text textComponent { get; set; }
 
-        public UnityEvent<string> onEndEdit { get; set; } = new UnityEvent<string>();
 
         public string text
         {
