@@ -109,6 +109,9 @@ public class PlayTests
 			Play.Do("click Produce " + type, "wait 20");
 			Assert.Equal(type, factory.ProductionType);
 		}
+		Play.Do("click Produce Bomber");
+		for (int i = 0; i < 80 && !Engine.Objects.Any(o => o.name == "Bomber(Clone)"); i++) Engine.Frame();
+		Assert.Contains(Engine.Objects, o => o.name == "Bomber(Clone)");
 	}
 
 	class Source : ResourceSource
