@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public sealed class HostData
     {
-        public string gameType;
         public string gameName;
         public string[] ip;
         public int port;

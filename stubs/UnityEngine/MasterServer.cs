@@ -49,7 +49,7 @@ namespace UnityEngine
             {
                 string[] fields = line.Split('\t');
                 if (fields.Length == 4 && fields[0] == gameTypeName)
-                    hosts.Add(new HostData { gameType = fields[0], gameName = fields[1], ip = new[] { fields[2] }, port = int.Parse(fields[3]) });
+                    hosts.Add(new HostData { gameName = fields[1], ip = new[] { fields[2] }, port = int.Parse(fields[3]) });
             }
             hostList = hosts.ToArray();
         }
