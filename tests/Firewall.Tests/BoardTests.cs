@@ -127,8 +127,9 @@ public class BoardTests
 		Assert.Equal(Color.green, Play.Hex(6, 12).TileColor);
 		Play.Do("click Add To Circuit");
 		Assert.Equal(Hexes(5, 11, 6, 12, 7, 11), CommandCard.OpenCircuit);
-		Play.Do("click Remove From Circuit");
-		Assert.Equal(Hexes(5, 11, 6, 12), CommandCard.OpenCircuit);
+		// Removing a middle hex drops the hexes after it, so the circuit stays one joined path
+		Play.Do("hex 6 12", "click Remove From Circuit");
+		Assert.Equal(Hexes(5, 11), CommandCard.OpenCircuit);
 		Play.Do("hex 7 11", "click Add To Circuit", "key " + GameSettings.circuitKey, "wait 20");
 		Assert.Empty(CommandCard.OpenCircuit);
 		Assert.Equal(Left.TeamColor, Play.Hex(6, 12).TileColor);
@@ -157,7 +158,7 @@ public class BoardTests
 		Assert.Empty(Play.Hex(5, 11).Circuit.Children);
 	}
 
-	// Job 17: a hex surrounded by a team is captured; territory cut off from its base is freed when a building goes
+	// Job 17: a hex surrounded by a team is captured; territory cut off from its base is freed when a building goes or a hex is taken
 	[Fact]
 	public void SurroundedHexesAreCapturedAndCutTerritoryFreed()
 	{
@@ -183,6 +184,11 @@ public class BoardTests
 		Assert.True(GameManager.Instance.PlaceBuilding(TeamNumber.LeftTeam, BuildingType.Battery, Play.Hex(24, 10)));
 		GameManager.Instance.DestroyBuilding(Play.Hex(24, 10));
 		Assert.Equal(18, right.HexCount);
+		// Hexes taken as units take them: [23, 10], cut off from its base, is freed; [24, 9] still joins it and stays
+		foreach (HexComponent hex in Hexes(23, 11, 23, 9, 24, 11)) hex.CaptureHex(Left);
+		Assert.Null(Play.Hex(23, 10).Owner);
+		Assert.Equal(right, Play.Hex(24, 9).Owner);
+		Assert.Equal(14, right.HexCount);
 	}
 
 	// GameManager.PlaceCircuit's refusals; PathfindingAStar over the team's free hexes; GetCircuitPath across the board when it has none

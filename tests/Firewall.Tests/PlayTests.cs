@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using ActionInterface;
 using UnityEngine;
@@ -151,14 +152,19 @@ public class PlayTests
 	public void EscapePausesContinueResumesExitLeaves()
 	{
 		Play.Game();
+		FieldInfo msPassed = typeof(TimeDisplay).GetField("msPassed", BindingFlags.NonPublic | BindingFlags.Instance);
+		TimeDisplay clock = GameObject.Find("Time Display").GetComponent<TimeDisplay>();
 		Play.Do("key Escape", "wait 20");
-		int stockpile = Left.ResourceStockpile;
+		int stockpile = Left.ResourceStockpile, passed = (int)msPassed.GetValue(clock);
+		Thread.Sleep(1000);
 		Play.Do("wait 20");
 		Assert.NotNull(GameObject.Find("Pause Panel"));
 		Assert.Equal(stockpile, Left.ResourceStockpile);
+		// The clock stands still while paused and counts on from the resume
 		Play.Do("click Continue", "wait 20");
 		Assert.Null(GameObject.Find("Pause Panel"));
 		Assert.True(Left.ResourceStockpile > stockpile);
+		Assert.InRange((int)msPassed.GetValue(clock) - passed, 0, 500);
 		Play.Do("key Escape", "wait 20", "click Exit");
 		Assert.Equal("MainMenuScene", Engine.SceneName);
 	}
@@ -216,7 +222,9 @@ public class PlayTests
 	{
 		Play.Game();
 		Alerts.Instance.alertDuration = 2;
+		// The other team's loss shows no alert (too hard for its packets to take back while the alert fades)
 		Play.Hex(25, 8).CaptureHex(Left);
+		Play.Hex(25, 8).Resistance = 1000;
 		Play.Hex(4, 9).CaptureHex(Right);
 		Play.Do("wait 1");
 		Assert.Equal("Hex lost at [4, 9]</color>\n", Play.Text("Alert Text").Substring(17));

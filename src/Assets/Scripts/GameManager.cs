@@ -162,6 +162,7 @@ namespace ActionInterface
         public void UnpauseGame()
         {
             paused = false;
+            lastTime = DateTime.Now;
             //Hide pause menu
 			PauseMenuManager.SetPaused(paused);
         }

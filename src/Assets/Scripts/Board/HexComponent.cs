@@ -91,6 +91,8 @@ public class HexComponent : MonoBehaviour, ResourceSource
 		{
 			Alerts.Instance.AddAlert("Hex lost at [" + x + ", " + y + "]", transform.position);
 		}
+		if (previous != null && previous != team)
+			new Surround().TerritoryCut(this);
 
 		//A surround captures its whole group itself
 		if (surround)

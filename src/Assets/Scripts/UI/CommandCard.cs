@@ -226,7 +226,7 @@ public class CommandCard : MonoBehaviour
     {
         if(hex != null && openCircuit.Contains(hex))
         {
-            openCircuit.Remove(hex);
+            openCircuit.RemoveRange(openCircuit.IndexOf(hex), openCircuit.Count - openCircuit.IndexOf(hex));
         }
     }
 
