@@ -226,7 +226,7 @@ public class CommandCard : MonoBehaviour
     {
         if(hex != null && openCircuit.Contains(hex))
         {
-            openCircuit.RemoveRange(openCircuit.IndexOf(hex), openCircuit.Count - openCircuit.IndexOf(hex));
+            openCircuit = openCircuit.GetRange(0, openCircuit.IndexOf(hex));
         }
     }
 
