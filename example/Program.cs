@@ -97,6 +97,7 @@ public static class Program
 			Console.WriteLine("Commands: click NAME, type NAME TEXT, key KEYCODE, slide NAME VALUE, toggle NAME, hex X Y, wait N, show, quit");
 		}
 		catch (FormatException) { Console.WriteLine("Bad number in '" + line + "'"); }
+		catch (OverflowException) { Console.WriteLine("Bad number in '" + line + "'"); }
 		catch (IndexOutOfRangeException) { Console.WriteLine("Usage: hex X Y"); }
 		return 1;
 	}

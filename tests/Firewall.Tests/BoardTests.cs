@@ -61,6 +61,8 @@ public class BoardTests
 		string[] types = { "Aggregator", "Factory", "Wall", "Battery", "Hill", "Stabilizer" };
 		List<HexComponent> places = Hexes(5, 12, 7, 10, 5, 8, 3, 10, 6, 12, 4, 9);
 		for (int i = 0; i < 6; i++) Place(types[i], places[i].x, places[i].y);
+		// A second building on the same hex before the first is placed is refused
+		Place("Hill", 3, 10);
 		int stockpile = Left.ResourceStockpile;
 		Play.Do("wait 30");
 		Assert.Equal(types, places.Select(hex => hex.Building.GetType().Name));
@@ -93,6 +95,7 @@ public class BoardTests
 		Assert.True(Left.HexCount > 19);
 		Assert.Equal(new[] { 8f, 8f, 0f }, Hexes(3, 11, 3, 9, 4, 10).Select(hex => hex.Resistance));
 		Assert.True(Play.Hex(7, 11).Resistance >= 20);
+		Assert.All(Play.Hex(7, 10).Building.GameObject.GetComponentsInChildren<Renderer>(), r => Assert.DoesNotContain("Hologram3", r.material.name));
 		Assert.True((float)typeof(Battery).GetField("stockpile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Play.Hex(5, 8).Building) > 0);
 	}
 
@@ -102,7 +105,7 @@ public class BoardTests
 	{
 		Play.Game();
 		Place("Stabilizer", 5, 12);
-		Play.Do("wait 60");
+		Play.Do("wait 120");
 		Assert.Equal(1, Play.Hex(5, 10).Resistance);
 		Play.Do("hex 5 11", "key " + GameSettings.deleteKey, "wait 20");
 		Assert.Null(Play.Hex(5, 11).Circuit);
@@ -130,6 +133,7 @@ public class BoardTests
 		// Removing a middle hex drops the hexes after it, so the circuit stays one joined path
 		Play.Do("hex 6 12", "click Remove From Circuit");
 		Assert.Equal(Hexes(5, 11), CommandCard.OpenCircuit);
+		Assert.All(Hexes(6, 12, 7, 11), hex => Assert.Equal(Left.TeamColor, hex.TileColor));
 		Play.Do("hex 7 11", "click Add To Circuit", "key " + GameSettings.circuitKey, "wait 20");
 		Assert.Empty(CommandCard.OpenCircuit);
 		Assert.Equal(Left.TeamColor, Play.Hex(6, 12).TileColor);
@@ -139,6 +143,10 @@ public class BoardTests
 		Assert.Equal(new[] { Play.Hex(7, 11).Circuit }, middle.Children);
 		Assert.Equal(new[] { middle }, Play.Hex(7, 11).Circuit.Parents);
 		Assert.Null(Play.Hex(25, 12).Circuit);
+		// Delete Circuit drops the open circuit and gives its tiles their colour back
+		Play.Do("hex 7 11", "click Start Circuit", "hex 7 10", "click Add To Circuit", "click Delete Circuit");
+		Assert.Empty(CommandCard.OpenCircuit);
+		Assert.All(Hexes(7, 11, 7, 10), hex => Assert.Equal(Left.TeamColor, hex.TileColor));
 	}
 
 	// Job 16: Destroy Building, the delete key, and Destroy Circuit, which takes the orphaned rest of the circuit
@@ -189,6 +197,10 @@ public class BoardTests
 		Assert.Null(Play.Hex(23, 10).Owner);
 		Assert.Equal(right, Play.Hex(24, 9).Owner);
 		Assert.Equal(14, right.HexCount);
+		// A hex on the board's edge is not surrounded by the hexes on its inner sides
+		Play.Hex(15, 0).CaptureHex(right);
+		foreach (HexComponent hex in Play.Hex(15, 0).Neighbors) hex.CaptureHex(Left);
+		Assert.Equal(right, Play.Hex(15, 0).Owner);
 	}
 
 	// GameManager.PlaceCircuit's refusals; PathfindingAStar over the team's free hexes; GetCircuitPath across the board when it has none

@@ -188,6 +188,9 @@ public class PlayTests
 		Play.Game();
 		Play.Hex(15, 10).CaptureHex(Left);
 		TimeDisplay.PassTime(10 * 60 * 1000 + 1);
+		// The result is sent once
+		Play.Do("wait 4");
+		Assert.InRange(((Queue<Action>)typeof(LockStepManager).GetField("pendingActions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LockStepManager.Instance)).Count, 0, 1);
 		Assert.Contains("loser declared", Printed(() => Play.Do("wait 20")).Split('\n'));
 		Assert.Equal("MainMenuScene", Engine.SceneName);
 		Play.Game();
@@ -215,6 +218,47 @@ public class PlayTests
 			}
 		});
 		Assert.DoesNotContain("Exception", printed);
+	}
+
+	// Picks the listed index where the AI picks at random
+	class Pick : System.Random
+	{
+		public int index;
+		public override int Next(int min, int max) { return index; }
+	}
+
+	// Each state queues what it can build, whatever the number of free hexes beside its choice
+	[Fact]
+	public void AIStatesBuildWhereTheyCan()
+	{
+		Play.Game(againstAI: true);
+		AIPlayerController ai = (AIPlayerController)Right.TeamController;
+		ai.DecisionTime = -1;
+		Func<string, List<AIAction>> act = name => ((AiState)Activator.CreateInstance(typeof(AiState).Assembly.GetType(name), ai, 1)).Act();
+		// Beside the base circuits each free hex has two free neighbours, each circuit three
+		Assert.Single(act("AgressiveState"));
+		Assert.Single(act("DefensiveState"));
+		// An owned hex with no circuit beside it: an isolated one builds nothing; for [25, 13], whose first neighbour
+		// [25, 14] is nearest a circuit that can't reach it, the circuit goes to its next one, [25, 12]
+		foreach (HexComponent hex in new[] { Play.Hex(20, 3), Play.Hex(25, 13), Play.Hex(25, 14), Play.Hex(25, 16) }) hex.CaptureHex(Right);
+		Play.Hex(25, 16).gameObject.AddComponent<CircuitComponent>();
+		Func<HexComponent, List<AIAction>> fortify = hex =>
+		{
+			ai.rand = new Pick { index = Right.OwnedHexes.Where(h => h.Building == null && h.Circuit == null).ToList().IndexOf(hex) };
+			return act("DefensiveState");
+		};
+		Assert.Empty(fortify(Play.Hex(20, 3)));
+		FieldInfo path = typeof(AIBuildCircuitAction).GetField("circuitPath", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal(new[] { Play.Hex(25, 11), Play.Hex(25, 12) }, (List<HexComponent>)path.GetValue(fortify(Play.Hex(25, 13))[0]));
+		// A circuit beside the opponent with four free neighbours builds on three
+		foreach (HexComponent hex in new[] { Play.Hex(24, 11), Play.Hex(25, 9) }) GameManager.Instance.DestroyCircuit(TeamNumber.RightTeam, hex);
+		Play.Hex(23, 9).CaptureHex(Left);
+		ai.rand = new Pick();
+		Assert.Equal(3, act("ExpansionState").Count);
+		// The furthest free hex beside a circuit is free even where the base is furthest
+		foreach (HexComponent hex in Right.OwnedHexes.Where(h => h.y < 10 && h.Circuit == null).ToList()) hex.Owner = null;
+		HexComponent south = ai.FurthestSouthHexNeighboringCircuit();
+		Assert.True(south.Building == null && south.Circuit == null && ai.HasNeighborCircuit(south));
 	}
 
 	[Fact]

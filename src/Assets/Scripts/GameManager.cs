@@ -182,6 +182,11 @@ namespace ActionInterface
 				Debug.Log("Attempted to place building on hex with circuit");
 				return false;
 			}
+			if(hex.Building != null)
+			{
+				Debug.Log("Attempted to place building on hex with building");
+				return false;
+			}
 			
 			HexComponent[] neighbors = hex.Neighbors;
 			HexComponent neighborWithCircuit = null;

@@ -92,10 +92,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestSouthCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestSouth = mySide[0];
+        HexComponent furthestSouth = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.y < furthestSouth.y && i.Circuit != null)
+            if ((furthestSouth == null || i.y < furthestSouth.y) && i.Circuit != null)
             {
                 furthestSouth = i;
             }
@@ -106,10 +106,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestNorthCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestNorth = mySide[0];
+        HexComponent furthestNorth = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.y > furthestNorth.y && i.Circuit != null)
+            if ((furthestNorth == null || i.y > furthestNorth.y) && i.Circuit != null)
             {
                 furthestNorth = i;
             }
@@ -120,10 +120,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestEastCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestEast = mySide[0];
+        HexComponent furthestEast = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.x > furthestEast.x && i.Circuit != null)
+            if ((furthestEast == null || i.x > furthestEast.x) && i.Circuit != null)
             {
                 furthestEast = i;
             }
@@ -134,10 +134,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestWestCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestWest = mySide[0];
+        HexComponent furthestWest = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.x < furthestWest.x && i.Circuit != null)
+            if ((furthestWest == null || i.x < furthestWest.x) && i.Circuit != null)
             {
                 furthestWest = i;
             }
@@ -148,10 +148,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestWestHexNeighboringCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestWest = mySide[0];
+        HexComponent furthestWest = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.x < furthestWest.x && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
+            if ((furthestWest == null || i.x < furthestWest.x) && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
             {
                 furthestWest = i;
             }
@@ -162,10 +162,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestEastHexNeighboringCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestEast = mySide[0];
+        HexComponent furthestEast = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.x > furthestEast.x && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
+            if ((furthestEast == null || i.x > furthestEast.x) && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
             {
                 furthestEast = i;
             }
@@ -176,10 +176,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestNorthHexNeighboringCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestNorth = mySide[0];
+        HexComponent furthestNorth = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.y > furthestNorth.y && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
+            if ((furthestNorth == null || i.y > furthestNorth.y) && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
             {
                 furthestNorth = i;
             }
@@ -190,10 +190,10 @@ public class AIPlayerController : TeamController
     public HexComponent FurthestSouthHexNeighboringCircuit()
     {
         List<HexComponent> mySide = Team.OwnedHexes;
-        HexComponent furthestSouth = mySide[0];
+        HexComponent furthestSouth = null;
         foreach (HexComponent i in mySide)
         {
-            if (i.y < furthestSouth.y && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
+            if ((furthestSouth == null || i.y < furthestSouth.y) && i.Circuit == null && i.Building == null && HasNeighborCircuit(i))
             {
                 furthestSouth = i;
             }

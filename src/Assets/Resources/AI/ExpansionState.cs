@@ -54,7 +54,7 @@ class ExpansionState : AiState
     {
         if (buildableNeighbors != null)
         {
-            switch (buildableNeighbors.Count)
+            switch (Math.Min(buildableNeighbors.Count, 3))
             {
                 case 1:
                     actionList.Add(new AIBuildAction(BuildingType.Aggregator, buildableNeighbors[0]));

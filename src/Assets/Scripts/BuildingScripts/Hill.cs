@@ -92,9 +92,11 @@ public class Hill : Building
     {
         if (constructed)
         {
-			foreach (Renderer rdr in obj.GetComponentsInChildren<Renderer>())
+			Renderer[] rend = obj.GetComponentsInChildren<Renderer>();
+			for (int i = 0; i < rend.Length; i++)
 			{
-				rdr.material.SetFloat("_Mode", 1f);
+				rend[i].material = materials[i];
+				rend[i].material.SetFloat("_Mode", 1f);
 			}
         }
         else

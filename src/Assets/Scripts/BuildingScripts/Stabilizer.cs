@@ -52,7 +52,7 @@ public class Stabilizer : Building
 	{
 		stockpile += amount;
 		
-		while (stockpile > 4.0f && withinRange.Count > 0)
+		while (stockpile > HEX_LOWER_COST && withinRange.Count > 0)
 		{
 			HexComponent hex = withinRange[0];
 			withinRange.RemoveAt(0);
@@ -63,7 +63,7 @@ public class Stabilizer : Building
 			}
 			
 			hex.Resistance = 1f;
-			stockpile -= 4.0f;
+			stockpile -= HEX_LOWER_COST;
 		}
 	}
 	

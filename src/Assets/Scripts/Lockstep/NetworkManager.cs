@@ -110,6 +110,11 @@ public class NetworkManager : MonoBehaviour
         {
             //Refused or closed
         }
+        lock (connections)
+        {
+            connections.Remove(client);
+        }
+        client?.Close();
         Enqueue(client, null);
     }
 

@@ -53,6 +53,13 @@ public class Surround
         int width  = HexGridController.Instance.width;
         int height = HexGridController.Instance.height;
 
+        //The hex itself may already stand on an edge (or a base)
+        if(Hex.x == 0 || Hex.x == width - 1 || Hex.y == 0 || Hex.y == height - 1
+                    || (Hex.x == 5 && Hex.y == 10) || (Hex.x == 25 && Hex.y == 10))
+        {
+            return true;
+        }
+
         //Get neighbors of Hex being passed in
         HexComponent[] neighbors = Hex.Neighbors;
 

@@ -226,6 +226,10 @@ public class CommandCard : MonoBehaviour
     {
         if(hex != null && openCircuit.Contains(hex))
         {
+            foreach(var tile in openCircuit.GetRange(openCircuit.IndexOf(hex), openCircuit.Count - openCircuit.IndexOf(hex)))
+            {
+                tile.TileColor = tile.Owner != null ? tile.Owner.TeamColor : HexComponent.NEUTRAL_COLOR;
+            }
             openCircuit = openCircuit.GetRange(0, openCircuit.IndexOf(hex));
         }
     }
@@ -234,7 +238,7 @@ public class CommandCard : MonoBehaviour
     {
         if(hex != null)
         {
-            openCircuit = new List<HexComponent>();
+            ClearCircuit();
         }
     }
 

@@ -8,6 +8,7 @@ public class TimeDisplay : MonoBehaviour {
 
 	public Text timeText;
 	private int msPassed;
+	private bool gameOverSent;
 	// Use this for initialization
 	void Start () {
 		instance = this; 
@@ -26,7 +27,8 @@ public class TimeDisplay : MonoBehaviour {
 		string displaySec = (sec).ToString().PadLeft(2, '0');
 		timeText.text = "Time Remaining: "+displayMin+":"+displaySec;
 
-		if(totalTime - msPassed < 0) {
+		if(totalTime - msPassed < 0 && !gameOverSent) {
+			gameOverSent = true;
 			int leftScore = GameManager.Instance.TeamFromNumber(TeamNumber.LeftTeam).OwnedHexes.Count;
 			int rightScore = GameManager.Instance.TeamFromNumber(TeamNumber.RightTeam).OwnedHexes.Count;
 			if(leftScore < rightScore) {

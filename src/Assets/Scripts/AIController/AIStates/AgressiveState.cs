@@ -34,7 +34,7 @@ class AgressiveState: AiState
 		if(buildableNeighbors != null)
 		{
 			int count = buildableNeighbors.Count;
-			if (count == 1)
+			if (count >= 1)
 			{
 				actionList.Add(new AIBuildAction(BuildingType.Factory, buildableNeighbors[0]));
 			}

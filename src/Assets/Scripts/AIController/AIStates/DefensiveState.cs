@@ -44,10 +44,14 @@ class DefensiveState : AiState
 		else
 		{
 			List<HexComponent> buildableNeighbors = MATT.BuildableNeighborHexes(lowest);
+			if (buildableNeighbors == null)
+			{
+				return;
+			}
 			HexComponent targetNeighbor = buildableNeighbors[0];
 			HexComponent closestCircuit = MATT.ClosestCircuitHexToHex(targetNeighbor);
 			List<HexComponent> nextBuildPath = AIStateHelper.NewCircuitPath(closestCircuit, targetNeighbor, MATT);
-			for (int i = 1; nextBuildPath == null && i < buildableNeighbors.Count; i++)
+			for (int i = 1; nextBuildPath.Count < 2 && i < buildableNeighbors.Count; i++)
 			{
 				targetNeighbor = buildableNeighbors[i];
 				closestCircuit = MATT.ClosestCircuitHexToHex(targetNeighbor);
@@ -69,7 +73,7 @@ class DefensiveState : AiState
 		if (buildableNeighbors != null)
 		{
 			int count = buildableNeighbors.Count;
-			if (count == 1)
+			if (count >= 1)
 			{
 				actionList.Add(new AIBuildAction(BuildingType.Hill, buildableNeighbors[0]));
 			}
