@@ -38,7 +38,7 @@ public class Hill : Building
 			tierList.Add(1);
 		}
 		
-		for (int i = 1; i < 4; i++)
+		for (int i = 1; i < HEX_RAISE_RADIUS; i++)
 		{
 			for (int j = 0, count = withinRange.Count; j < count; j++)
 			{

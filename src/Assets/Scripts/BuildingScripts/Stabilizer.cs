@@ -31,7 +31,7 @@ public class Stabilizer : Building
 		
 		withinRange.AddRange(hex.Neighbors);
 		
-		for (int i = 1; i < 4; i++)
+		for (int i = 1; i < HEX_LOWER_RADIUS; i++)
 		{
 			for (int j = 0, count = withinRange.Count; j < count; j++)
 			{
