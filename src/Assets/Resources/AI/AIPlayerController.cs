@@ -451,7 +451,7 @@ public class AIPlayerController : TeamController
     {
         List<HexComponent> friendlyHexes = Team.OwnedHexes;
         List<HexComponent> opponentHexes = Team.Opponent.OwnedHexes;
-        float ratio = (float)opponentHexes.Count / (float)friendlyHexes.Count;
+        float ratio = (float)opponentHexes.Count / friendlyHexes.Count;
         return ratio;
     }
 

@@ -28,7 +28,6 @@ class ExpansionState : AiState
         timeThreshhold = Time.time + 5.0f;
         rand = new System.Random(System.DateTime.Now.Millisecond);
         turnsTakenInState = 0;
-        List<AIAction> actionList = new List<AIAction>();
         maxSearch = 0;
         Debug.Log("Entered expansion state");
     }

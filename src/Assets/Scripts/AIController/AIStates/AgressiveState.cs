@@ -18,7 +18,6 @@ class AgressiveState: AiState
 		timeThreshhold = Time.time + 5;
 		rand = new System.Random(System.DateTime.Now.Millisecond);
 		turnsTakenInState = 0;
-		List<AIAction> actionList = new List<AIAction>();
 		Debug.Log("Entered aggressive state");
 	}
 

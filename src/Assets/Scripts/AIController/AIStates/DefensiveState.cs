@@ -18,7 +18,6 @@ class DefensiveState : AiState
 		timeThreshhold = Time.time + 5;
 		rand = new System.Random(System.DateTime.Now.Millisecond);
 		turnsTakenInState = 0;
-		List<AIAction> actionList = new List<AIAction>();
 		Debug.Log("Entered defensive state");
 	}
 

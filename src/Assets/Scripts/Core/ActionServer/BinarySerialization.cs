@@ -28,9 +28,7 @@ public class BinarySerialization
 
             formatter.Serialize(memStream, o);
 
-            byte[] ret = memStream.ToArray();
-
-            return ret;
+            return memStream.ToArray();
         }
     }
 
@@ -47,7 +45,7 @@ public class BinarySerialization
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new GameTypeBinder();
 
-            return formatter.Deserialize(memStream) as object;
+            return formatter.Deserialize(memStream);
         }
     }
 

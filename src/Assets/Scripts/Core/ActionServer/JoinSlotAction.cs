@@ -14,7 +14,6 @@ public class JoinSlotAction : Action
     {
         this.slot = slot;
         this.name = name;
-        this.isPlayer = isPlayer;
     }
 
     public override void ProcessAction()

@@ -99,8 +99,7 @@ public class Aggregator : Building
 
     protected override GameObject GetModelPrefab()
     {
-        var item = Resources.Load("Models/Aggregator2") as GameObject;
-        return item;
+        return Resources.Load("Models/Aggregator2") as GameObject;
     }
 
     protected override float GetConstructionCost()

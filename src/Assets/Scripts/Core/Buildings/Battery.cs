@@ -32,8 +32,7 @@ public class Battery : Building
 
     protected override GameObject GetModelPrefab()
     {
-        GameObject g = GameObject.CreatePrimitive(PrimitiveType.Cube);
-        return g;
+        return GameObject.CreatePrimitive(PrimitiveType.Cube);
     }
 
     protected override float GetConstructionCost()

@@ -110,7 +110,7 @@ public class MainMenuManager : MonoBehaviour {
 			for(int i = 0; i < hostData.Length; i++)
 			{
 				HostData hd = hostData[i];
-				Button button = (Button)Button.Instantiate (joinGameButtonPrefab);
+				Button button = Button.Instantiate (joinGameButtonPrefab);
 				//add the button to the list
 				buttons.Add(button);
 				//make the button a child of the Server list
