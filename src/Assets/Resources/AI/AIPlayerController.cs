@@ -361,7 +361,7 @@ public class AIPlayerController : TeamController
         return chosenHex;
     }
 
-    public HexComponent HasCircuitNeighboringOpponent()
+    public HexComponent RandomCircuitNeighboringOpponent()
     {
         List<HexComponent> owned = Team.OwnedHexes;
         List<HexComponent> ownedCircuits = new List<HexComponent>();
@@ -413,11 +413,11 @@ public class AIPlayerController : TeamController
         HexComponent hexChosen = null;
         foreach (HexComponent i in owned)
         {
-            float distChecker = i.Resistance;
-            if (distChecker < lowestResistance && i.Circuit == null)
+            float resistance = i.Resistance;
+            if (resistance < lowestResistance && i.Circuit == null)
             {
                 hexChosen = i;
-                lowestResistance = distChecker;
+                lowestResistance = resistance;
             }
         }
         return hexChosen;

@@ -110,7 +110,7 @@ class ExpansionState : AiState
         if (actionTime > MATT.DecisionTime)
         {
             actionTime = 0;
-            HexComponent hexToBuildNear = MATT.HasCircuitNeighboringOpponent();
+            HexComponent hexToBuildNear = MATT.RandomCircuitNeighboringOpponent();
             TryExpandNearOpponent(hexToBuildNear);
             turnsTakenInState++;
         }

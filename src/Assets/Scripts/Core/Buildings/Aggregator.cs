@@ -111,27 +111,27 @@ public class Aggregator : Building
     {
 
         //Get Materials
-        var series1 = obj.GetComponentsInChildren<Renderer>();
+        var renderers = obj.GetComponentsInChildren<Renderer>();
 
         if (constructed)
         {
-            for (int i = 0; i < series1.Length; i++)
+            for (int i = 0; i < renderers.Length; i++)
             {
-                series1[i].material = materials[i];
+                renderers[i].material = materials[i];
             }
         }
         else
         {
-            foreach (Renderer rend in series1)
+            foreach (Renderer rend in renderers)
             {
                 rend.material = Resources.Load("Materials/AndromedaSystem/Hologram3") as Material;
             }
         }
 
         //Set building color
-        series1[0].material.color = team.BuildingColor;
+        renderers[0].material.color = team.BuildingColor;
 
         //Set unit color
-        series1[1].material.color = team.UnitColor;
+        renderers[1].material.color = team.UnitColor;
     }
 }
