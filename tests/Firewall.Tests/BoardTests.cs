@@ -5,7 +5,7 @@ using ActionInterface;
 using UnityEngine;
 using Xunit;
 
-// The board, its buildings, circuits and territory (jobs 9, 11, 12, 15, 16, 17), played through the example's commands
+// The board, its buildings, circuits and territory, played through the example's commands
 public class BoardTests
 {
 	static Team Left
@@ -23,7 +23,7 @@ public class BoardTests
 		return Enumerable.Range(0, xy.Length / 2).Select(i => Play.Hex(xy[2 * i], xy[2 * i + 1])).ToList();
 	}
 
-	// Job 9: the mirrored board, both bases with their territory and circuits; BeginGameAction starts the turns
+	// The mirrored board, both bases with their territory and circuits; BeginGameAction starts the turns
 	[Fact]
 	public void GameStartsOnMirroredBoardWithBases()
 	{
@@ -52,7 +52,7 @@ public class BoardTests
 		Assert.True(Left.ResourceStockpile > stockpile);
 	}
 
-	// Job 11: every building places beside a circuit and is built from the stockpile; a bad place shows the error
+	// Every building places beside a circuit and is built from the stockpile; a bad place shows the error
 	[Fact]
 	public void BuildingsPlaceBesideCircuitsOrShowTheError()
 	{
@@ -80,7 +80,7 @@ public class BoardTests
 		Assert.IsType<MainBase>(Play.Hex(5, 10).Building);
 	}
 
-	// Job 12: once built, the Aggregator takes hexes, the Wall raises [x, y±1], the Hill its neighbours; the Battery stores
+	// Once built, the Aggregator takes hexes, the Wall raises [x, y±1], the Hill its neighbours; the Battery stores
 	[Fact]
 	public void BuildingsActOnceBuilt()
 	{
@@ -99,7 +99,7 @@ public class BoardTests
 		Assert.True((float)typeof(Battery).GetField("stockpile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Play.Hex(5, 8).Building) > 0);
 	}
 
-	// Job 12: the Stabilizer lowers the base's resistance; with its circuit deleted it goes at the next resource update
+	// The Stabilizer lowers the base's resistance; with its circuit deleted it goes at the next resource update
 	[Fact]
 	public void StabilizerLowersAndGoesWithItsCircuit()
 	{
@@ -113,7 +113,7 @@ public class BoardTests
 		Assert.Equal(1, Left.BuildingCount);
 	}
 
-	// Job 15: a circuit starts on a circuit hex, takes the path to a further hex and is placed with the circuit key
+	// A circuit starts on a circuit hex, takes the path to a further hex and is placed with the circuit key
 	[Fact]
 	public void CircuitsPlaceAlongThePathWithTheCircuitKey()
 	{
@@ -149,7 +149,7 @@ public class BoardTests
 		Assert.All(Hexes(7, 11, 7, 10), hex => Assert.Equal(Left.TeamColor, hex.TileColor));
 	}
 
-	// Job 16: Destroy Building, the delete key, and Destroy Circuit, which takes the orphaned rest of the circuit
+	// Destroy Building, the delete key, and Destroy Circuit, which takes the orphaned rest of the circuit
 	[Fact]
 	public void BuildingsAndCircuitsAreDestroyed()
 	{
@@ -166,7 +166,7 @@ public class BoardTests
 		Assert.Empty(Play.Hex(5, 11).Circuit.Children);
 	}
 
-	// Job 17: a hex surrounded by a team is captured; territory cut off from its base is freed when a building goes or a hex is taken
+	// A hex surrounded by a team is captured; territory cut off from its base is freed when a building goes or a hex is taken
 	[Fact]
 	public void SurroundedHexesAreCapturedAndCutTerritoryFreed()
 	{

@@ -1,4 +1,4 @@
-// GameScene's jobs as a user plays them: the example's scenes, its typed commands and the lockstep.
+// GameScene as a user plays it: the example's scenes, its typed commands and the lockstep.
 using System;
 using System.Collections.Generic;
 using System.IO;
