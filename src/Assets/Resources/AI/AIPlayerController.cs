@@ -314,7 +314,6 @@ public class AIPlayerController : TeamController
     {
         List<HexComponent> owned = Team.OwnedHexes;
         List<HexComponent> mightBuildable = new List<HexComponent>();
-        HexComponent chosenHex = null;
         foreach (HexComponent i in owned)
         {
             HexComponent[] neighbors = i.Neighbors;
@@ -336,15 +335,13 @@ public class AIPlayerController : TeamController
             return null;
         }
         int randomIndex = rand.Next(0, mightBuildable.Count);
-        chosenHex = mightBuildable[randomIndex];
-        return chosenHex;
+        return mightBuildable[randomIndex];
     }
 
     public HexComponent RandomOwnedEmptyHex()
     {
         List<HexComponent> owned = Team.OwnedHexes;
         List<HexComponent> mightBuildable = new List<HexComponent>();
-        HexComponent chosenHex = null;
         foreach (HexComponent i in owned)
         {
             if (i.Building == null && i.Circuit == null)
@@ -357,8 +354,7 @@ public class AIPlayerController : TeamController
             return null;
         }
         int randomIndex = rand.Next(0, mightBuildable.Count);
-        chosenHex = mightBuildable[randomIndex];
-        return chosenHex;
+        return mightBuildable[randomIndex];
     }
 
     public HexComponent RandomCircuitNeighboringOpponent()

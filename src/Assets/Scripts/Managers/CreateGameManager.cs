@@ -171,7 +171,7 @@ public class CreateGameManager : MonoBehaviour
         //Randomly select the AI palette from whatever is remains in the palette options
         List<ColorSet> availablePalettes = new List<ColorSet>(Palettes.colorSets);
         availablePalettes.Remove(playerSet);
-        int aisetIndex = (int)Mathf.Floor(Random.Range(0, availablePalettes.Count));
+        int aisetIndex = Random.Range(0, availablePalettes.Count);
         GameSetup.Player2Set = availablePalettes[aisetIndex];
 
         GameSetup.leftTeamController = player1Controller;

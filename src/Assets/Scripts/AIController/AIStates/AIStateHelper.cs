@@ -32,8 +32,7 @@ public class AIStateHelper {
 	}
 	public static List<HexComponent> NewCircuitPath(HexComponent start, HexComponent end, AIPlayerController MATT)
 	{
-		List<HexComponent> newPath = new List<HexComponent>();
-		newPath = PathfindingAStar.AStarSearch(start, end, MATT.Team);
+		List<HexComponent> newPath = PathfindingAStar.AStarSearch(start, end, MATT.Team);
 		newPath.Add(start);
 		newPath.Reverse();
 		return newPath;
