@@ -226,11 +226,12 @@ public class CommandCard : MonoBehaviour
     {
         if(hex != null && openCircuit.Contains(hex))
         {
-            foreach(var tile in openCircuit.GetRange(openCircuit.IndexOf(hex), openCircuit.Count - openCircuit.IndexOf(hex)))
+            int index = openCircuit.IndexOf(hex);
+            foreach(var tile in openCircuit.GetRange(index, openCircuit.Count - index))
             {
                 tile.TileColor = tile.Owner != null ? tile.Owner.TeamColor : HexComponent.NEUTRAL_COLOR;
             }
-            openCircuit = openCircuit.GetRange(0, openCircuit.IndexOf(hex));
+            openCircuit = openCircuit.GetRange(0, index);
         }
     }
 
